@@ -47,6 +47,7 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         this.GridView1.DataSource = AP.GetAllUserList();
         this.GridView1.DataBind();
+        GridView1_RowDataBound(GridView1, null);
     }
 
 
@@ -75,6 +76,7 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         this.GridView4.DataSource = AP.GetPropertyInfo();
         this.GridView4.DataBind();
+        GridView4_RowDataBound(GridView4, null);
     }
 
 
@@ -98,6 +100,7 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         this.GridView6.DataSource = AP.GetAdsDetails();
         this.GridView6.DataBind();
+        GridView6_RowDataBound(GridView6, null);
     }
 
 
@@ -559,10 +562,10 @@ public partial class Admin_Default : System.Web.UI.Page
         mail.Body = "Hi, <br/>Please check your FeedBack Details<br/><b>Your Feedback is:</b>&nbsp;&nbsp;" + HttpUtility.HtmlEncode(fmsg) + "<br/><br/><b>Reply From PelsaVia is:</b>&nbsp;&nbsp;" + cmdtest;
         mail.IsBodyHtml = true;
         SmtpClient _smtpClient = new SmtpClient();
-        _smtpClient.Host = "smtp.gmail.com";
-        _smtpClient.Port = 587;
+        _smtpClient.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
+        _smtpClient.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
         _smtpClient.Credentials = new System.Net.NetworkCredential("noreply@mail.example", "YOUR_SMTP_PASSWORD");
-        _smtpClient.EnableSsl = true;
+        _smtpClient.EnableSsl = Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["SmtpSsl"]);
         _smtpClient.Send(mail);
         ScriptManager.RegisterStartupScript(this, this.GetType(), "showalert", "alert('Reply Successfully Send....');", true);
         sdmsg.Text = "";
