@@ -68,7 +68,7 @@ public class AdminPageTests
         await site.Post("drpPtype", "2", "txtPCategory", "Warehouse", "btnPCategory", "Add category");
         await site.Post("drpPtype", "1", "txtPCategory", "Cottage", "btnPCategory", "Add category");
         await site.Click("Warehouse", "Edit");
-        Assert.Contains(">Residential</option>", site.Row("$TextBox15"));
+        Assert.Contains("selected=\"selected\" value=\"2\">Commercial</option>", site.Row("$TextBox15"));
         await site.Click("$TextBox15", "Update", site.Name("drpPtype"), "1", site.Name("TextBox15"), "Storehouse");
         await site.Click("Cottage", "Edit");
         await site.Click("$TextBox15", "Cancel", site.Name("TextBox15"), "Shed");
@@ -157,6 +157,10 @@ public class AdminPageTests
         Assert.Contains("alert('Please Select Proper Country,State,City')", site.Page);
         await ChooseAgentPlace();
         await site.Post("DropDownList4", "2", "DropDownList5", "3", "DropDownList6", "3", "TextBox45", "No Image", "Button4", "Add agent");
+        Assert.Contains("alert('Please Upload Agent Image')", site.Page);
+        var form = site.Form("DropDownList4", "2", "DropDownList5", "3", "DropDownList6", "3", "TextBox45", "No Script", "Button4", "Add agent");
+        form.Add(new StringContent("<%@ Page %>"), "FileUpload2", "page.aspx");
+        await site.Send(form);
         Assert.Contains("alert('Please Upload Agent Image')", site.Page);
         Assert.Equal(0L, Site.Db("SELECT COUNT(*) FROM agents WHERE a_name LIKE 'No %'"));
     }

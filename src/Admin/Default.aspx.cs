@@ -47,7 +47,6 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         this.GridView1.DataSource = AP.GetAllUserList();
         this.GridView1.DataBind();
-        GridView1_RowDataBound(GridView1, null);
     }
 
 
@@ -76,7 +75,6 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         this.GridView4.DataSource = AP.GetPropertyInfo();
         this.GridView4.DataBind();
-        GridView4_RowDataBound(GridView4, null);
     }
 
 
@@ -100,7 +98,6 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         this.GridView6.DataSource = AP.GetAdsDetails();
         this.GridView6.DataBind();
-        GridView6_RowDataBound(GridView6, null);
     }
 
 
@@ -168,10 +165,15 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         try
         {
-            if (AP.GetReplyByFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["profile_image"].ToString() != null)
+            if (AP.GetReplyByFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["profile_image"].ToString() != "")
             {
                 this.userimg.ImageUrl = AP.GetReplyByFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["profile_image"].ToString();
                 this.lbluname.Text = AP.GetReplyByFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["firstname"].ToString() + " " + AP.GetReplyByFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["lastname"].ToString();
+            }
+            else
+            {
+                this.userimg.ImageUrl = "../images/guests.png";
+                this.lbluname.Text = Session["Uname"].ToString();
             }
         }
         catch (Exception)
@@ -214,19 +216,19 @@ public partial class Admin_Default : System.Web.UI.Page
     }
     protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        for (int count = 0; count < GridView1.Rows.Count; count++)
+        if (e.Row.RowType == DataControlRowType.DataRow)
         {
 
-            LinkButton linkbutton = (LinkButton)GridView1.Rows[count].FindControl("LinkButton7");
+            LinkButton linkbutton = (LinkButton)e.Row.FindControl("LinkButton7");
             if (linkbutton.Text == "True" || linkbutton.Text == "true")
             {
                 linkbutton.CommandName = "IsActiveF";
-                GridView1.Rows[count].BackColor = Color.White;
+                e.Row.BackColor = Color.White;
             }
             else
             {
                 linkbutton.CommandName = "IsActiveT";
-                GridView1.Rows[count].BackColor = Color.Silver;
+                e.Row.BackColor = Color.Silver;
             }
         }
 
@@ -276,6 +278,7 @@ public partial class Admin_Default : System.Web.UI.Page
         ddlActiveStatus.DataTextField = "property_type";
         ddlActiveStatus.DataValueField = "ptype_id";
         ddlActiveStatus.DataBind();
+        ddlActiveStatus.SelectedIndex = ddlActiveStatus.Items.IndexOf(ddlActiveStatus.Items.FindByText(lblptype.Text));
     }
     protected void GridView3_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
@@ -323,19 +326,19 @@ public partial class Admin_Default : System.Web.UI.Page
     }
     protected void GridView4_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        for (int count = 0; count < GridView4.Rows.Count; count++)
+        if (e.Row.RowType == DataControlRowType.DataRow)
         {
 
-            LinkButton linkbutton = (LinkButton)GridView4.Rows[count].FindControl("LinkButton9");
+            LinkButton linkbutton = (LinkButton)e.Row.FindControl("LinkButton9");
             if (linkbutton.Text == "True" || linkbutton.Text == "true")
             {
                 linkbutton.CommandName = "IsActiveF";
-                GridView4.Rows[count].BackColor = Color.White;
+                e.Row.BackColor = Color.White;
             }
             else
             {
                 linkbutton.CommandName = "IsActiveT";
-                GridView4.Rows[count].BackColor = Color.Silver;
+                e.Row.BackColor = Color.Silver;
             }
         }
     }
@@ -397,19 +400,19 @@ public partial class Admin_Default : System.Web.UI.Page
     }
     protected void GridView6_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        for (int count = 0; count < GridView6.Rows.Count; count++)
+        if (e.Row.RowType == DataControlRowType.DataRow)
         {
 
-            LinkButton linkbutton = (LinkButton)GridView6.Rows[count].FindControl("AdsLinkButton");
+            LinkButton linkbutton = (LinkButton)e.Row.FindControl("AdsLinkButton");
             if (linkbutton.Text == "True" || linkbutton.Text == "true")
             {
                 linkbutton.CommandName = "IsActiveF";
-                GridView6.Rows[count].BackColor = Color.White;
+                e.Row.BackColor = Color.White;
             }
             else
             {
                 linkbutton.CommandName = "IsActiveT";
-                GridView6.Rows[count].BackColor = Color.Silver;
+                e.Row.BackColor = Color.Silver;
             }
         }
     }
@@ -555,18 +558,22 @@ public partial class Admin_Default : System.Web.UI.Page
         string cmdtest = sdmsg.Text;
         string fmsg = AP.GetFeedBackbyFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["fmsg"].ToString();
         string f_email = AP.GetFeedBackbyFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["email"].ToString();
-        MailMessage mail = new MailMessage();
-        mail.From = new MailAddress("noreply@mail.example");
-        mail.To.Add(f_email);
-        mail.Subject = "Your Password Details";
-        mail.Body = "Hi, <br/>Please check your FeedBack Details<br/><b>Your Feedback is:</b>&nbsp;&nbsp;" + HttpUtility.HtmlEncode(fmsg) + "<br/><br/><b>Reply From PelsaVia is:</b>&nbsp;&nbsp;" + cmdtest;
-        mail.IsBodyHtml = true;
-        SmtpClient _smtpClient = new SmtpClient();
-        _smtpClient.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
-        _smtpClient.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
-        _smtpClient.Credentials = new System.Net.NetworkCredential("noreply@mail.example", "YOUR_SMTP_PASSWORD");
-        _smtpClient.EnableSsl = Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["SmtpSsl"]);
-        _smtpClient.Send(mail);
+        using (MailMessage mail = new MailMessage())
+        {
+            mail.From = new MailAddress("noreply@mail.example");
+            mail.To.Add(f_email);
+            mail.Subject = "Your Password Details";
+            mail.Body = "Hi, <br/>Please check your FeedBack Details<br/><b>Your Feedback is:</b>&nbsp;&nbsp;" + HttpUtility.HtmlEncode(fmsg) + "<br/><br/><b>Reply From PelsaVia is:</b>&nbsp;&nbsp;" + cmdtest;
+            mail.IsBodyHtml = true;
+            using (SmtpClient _smtpClient = new SmtpClient())
+            {
+                _smtpClient.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
+                _smtpClient.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
+                _smtpClient.Credentials = new System.Net.NetworkCredential("noreply@mail.example", "YOUR_SMTP_PASSWORD");
+                _smtpClient.EnableSsl = Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["SmtpSsl"]);
+                _smtpClient.Send(mail);
+            }
+        }
         ScriptManager.RegisterStartupScript(this, this.GetType(), "showalert", "alert('Reply Successfully Send....');", true);
         sdmsg.Text = "";
     }
@@ -617,7 +624,7 @@ public partial class Admin_Default : System.Web.UI.Page
     {
         if (DropDownList4.SelectedItem.Text != "Select Country" && DropDownList4.SelectedItem.Text != "" && DropDownList5.SelectedItem.Text != "Select State" && DropDownList5.SelectedItem.Text != "" && DropDownList6.SelectedItem.Text != "Select City" && DropDownList6.SelectedItem.Text != "")
         {
-            if (FileUpload2.HasFile)
+            if (FileUpload2.HasFile && Array.IndexOf(new[] { ".jpg", ".jpeg", ".png", ".gif" }, System.IO.Path.GetExtension(FileUpload2.FileName).ToLower()) >= 0)
             {
                 AP.a_name = TextBox45.Text;
                 AP.a_city = DropDownList6.SelectedItem.Text;
