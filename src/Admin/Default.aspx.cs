@@ -273,12 +273,12 @@ public partial class Admin_Default : System.Web.UI.Page
         FillPropertyCategory();
 
 
-        DropDownList ddlActiveStatus = (DropDownList)GridView3.Rows[e.NewEditIndex].FindControl("drpPtype");
-        ddlActiveStatus.DataSource = AP.GetPropertyType();
-        ddlActiveStatus.DataTextField = "property_type";
-        ddlActiveStatus.DataValueField = "ptype_id";
-        ddlActiveStatus.DataBind();
-        ddlActiveStatus.SelectedIndex = ddlActiveStatus.Items.IndexOf(ddlActiveStatus.Items.FindByText(lblptype.Text));
+        DropDownList ddlPtype = (DropDownList)GridView3.Rows[e.NewEditIndex].FindControl("drpPtype");
+        ddlPtype.DataSource = AP.GetPropertyType();
+        ddlPtype.DataTextField = "property_type";
+        ddlPtype.DataValueField = "ptype_id";
+        ddlPtype.DataBind();
+        ddlPtype.SelectedIndex = ddlPtype.Items.IndexOf(ddlPtype.Items.FindByText(lblptype.Text));
     }
     protected void GridView3_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
