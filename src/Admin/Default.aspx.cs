@@ -555,7 +555,7 @@ public partial class Admin_Default : System.Web.UI.Page
     }
     protected void sdbtn_Click(object sender, EventArgs e)
     {
-        string cmdtest = sdmsg.Text;
+        string reply = sdmsg.Text;
         string fmsg = AP.GetFeedBackbyFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["fmsg"].ToString();
         string f_email = AP.GetFeedBackbyFID(Convert.ToInt16(Session["fbid"].ToString())).Rows[0]["email"].ToString();
         using (MailMessage mail = new MailMessage())
@@ -563,7 +563,7 @@ public partial class Admin_Default : System.Web.UI.Page
             mail.From = new MailAddress("noreply@mail.example");
             mail.To.Add(f_email);
             mail.Subject = "Your Password Details";
-            mail.Body = "Hi, <br/>Please check your FeedBack Details<br/><b>Your Feedback is:</b>&nbsp;&nbsp;" + HttpUtility.HtmlEncode(fmsg) + "<br/><br/><b>Reply From PelsaVia is:</b>&nbsp;&nbsp;" + cmdtest;
+            mail.Body = "Hi, <br/>Please check your FeedBack Details<br/><b>Your Feedback is:</b>&nbsp;&nbsp;" + HttpUtility.HtmlEncode(fmsg) + "<br/><br/><b>Reply From PelsaVia is:</b>&nbsp;&nbsp;" + reply;
             mail.IsBodyHtml = true;
             using (SmtpClient _smtpClient = new SmtpClient())
             {
