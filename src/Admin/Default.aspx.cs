@@ -540,7 +540,7 @@ public partial class Admin_Default : System.Web.UI.Page
             AP.fbid = Convert.ToInt16(e.CommandArgument);
             Session["fbid"] = AP.fbid;
             Label lblname = (Label)e.Item.FindControl("lblname");
-            Session["Uname"] = lblname.Text.ToString();
+            Session["Uname"] = lblname.Text;
             FillReplybyFID();
             ModalPopupExtender4.Show();
         }
